@@ -33,7 +33,7 @@ public class Crypto
 
         encrypted = Encoding.UTF8.GetString(Convert.FromBase64String(encrypted));
 
-        var chunks = encrypted.Split(delimiterBase64, StringSplitOptions.RemoveEmptyEntries);
+        var chunks = encrypted.Replace(delimiterBase64 + delimiterBase64 + delimiterBase64, delimiterBase64 + Delimiter + delimiterBase64).Split(delimiterBase64);
 
         if (chunks.Length < 3)
         {
@@ -60,7 +60,7 @@ public class Crypto
         restoredChunks.AddRange(actualChunks.Skip(actualChunks.Length - 1));
         restoredChunks.AddRange(actualChunks.Take(actualChunks.Length - 1));
 
-        var finalValue = string.Join("", restoredChunks);
+        var finalValue = string.Join("", restoredChunks).Replace(Delimiter, delimiterBase64);
 
         return Encoding.UTF8.GetString(Convert.FromBase64String(finalValue));
     }

@@ -14,10 +14,12 @@ public class ProgramTests
         return output.ToString().TrimEnd();
     }
 
-    [Fact]
-    public void EncThenDecGivesTextBack()
+    [Theory]
+    [InlineData("Olá, ação em vários pedaços!")]
+    [InlineData("abc|")]
+    [InlineData("")]
+    public void EncThenDecGivesTextBack(string text)
     {
-        var text = "Olá, ação em vários pedaços!";
         var token = Run("ENC", text);
         Assert.Equal(text, Run("dec", token));
     }
