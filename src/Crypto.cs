@@ -42,13 +42,13 @@ public class Crypto
 
         var firstChunk = chunks[0];
 
-        var expires = DateTimeOffset.FromUnixTimeSeconds(long.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(firstChunk)))).UtcDateTime;
+        var startTime = DateTimeOffset.FromUnixTimeSeconds(long.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(firstChunk)))).UtcDateTime;
 
         var lastChunk = chunks[chunks.Length - 1];
 
-        var created = DateTimeOffset.FromUnixTimeSeconds(long.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(lastChunk)))).UtcDateTime;
+        var endTime = DateTimeOffset.FromUnixTimeSeconds(long.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(lastChunk)))).UtcDateTime;
 
-        if (expires > created)
+        if (startTime > endTime)
         {
             throw new Exception("Formato inválido [2]!");
         }
